@@ -1,0 +1,43 @@
+using UnityEngine;
+
+[CreateAssetMenuAttribute(fileName = "Leader", menuName = "Perks/Survivor/Leader")]
+public class LeaderPerk : PassivePerk
+{
+    [SerializeField]
+    private float Bonus = 5;
+
+    public override float PassiveTime
+    {
+        get { return -1; }
+
+    }
+    public override float PassiveCooldownTime
+    {
+        get { return 0; }
+
+    }
+    protected override void BeginPassiveAction()
+    {
+    }
+    protected override void EndPassiveAction()
+    {
+    }
+    protected override void Init()
+    {
+        float[] temp;
+        // The tag must match the scene's spelling exactly, or no generators are found.
+        var generators = GameObject.FindGameObjectsWithTag("Genrator");
+        foreach(var i in generators)
+        {
+            temp = i.GetComponent<ActivatableManager>().GetActivable<GeneratorRepairObject>().Bonuses;
+            // Index 0 is left unscaled. With a Bonus of 5, each other entry is multiplied by 1.05.
+            for (int j = 1; j < temp.Length; j++)
+            {
+                temp[j] = temp[j] * (1 + Bonus / 100);
+            }
+        }
+    }
+    protected override void PassiveAction()
+    {
+    }
+}

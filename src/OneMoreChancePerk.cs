@@ -1,0 +1,75 @@
+using System;
+using UnityEngine;
+
+[CreateAssetMenuAttribute(fileName = "OneMoreChance", menuName = "Perks/Survivor/One More Chance")]
+public class OneMoreChancePerk : ActivePerk
+{
+    private Survivor survivor;
+
+    [SerializeField]
+    private float GoodArea = 0.05f;
+    [SerializeField]
+    private float NormalArea = 0.05f;
+
+    public override float ActiveTime
+    {
+        get { return 0.1f; }
+    }
+    public override float ActiveCooldownTime
+    {
+        get { return 0; }
+    }
+    public override int ActiveCharge
+    {
+        get
+        {
+            return 1;
+        }
+    }
+    protected override void BeginActiveAction()
+    {
+        // Only starts when no activation is already running, so the handler is never subscribed
+        // twice.
+        if(!survivor.Activator.activeActivator.IsActivating)
+        {
+            OneMoreChanceObject.OneMoreChance = true;
+            survivor.Activator.activeActivator.OnEndActivate += Function;
+            survivor.Activator.StartActivate();
+        }
+    }
+
+    /// <summary>
+    /// Runs when the activation ends; it clears the flag and unsubscribes, so it fires only once.
+    /// </summary>
+    private void Function(IActivatable activatable)
+    {
+        OneMoreChanceObject.OneMoreChance = false;
+        survivor.Activator.activeActivator.OnEndActivate -= Function;
+    }
+
+    protected override void EndActiveAction()
+    {
+    }
+
+    public override bool ActivateCondition
+    {
+        get { return survivor.State == SurvivorState.Helpless; }
+    }
+
+    protected override void Init()
+    {
+        survivor = User.Mine as Survivor;
+        // Set at Init as well, so the flag is on before the perk is ever activated.
+        OneMoreChanceObject.OneMoreChance = true;
+        OneMoreChanceObject.GoodArea = GoodArea;
+        OneMoreChanceObject.NormalArea = NormalArea;
+    }
+
+    protected override void ActiveAction()
+    {
+    }
+
+    private void NotHas()
+    {
+    }
+}
