@@ -1,4 +1,3 @@
-using SAE;
 using System.Collections.Generic;
 using UnityEngine;
 

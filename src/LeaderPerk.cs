@@ -25,8 +25,8 @@ public class LeaderPerk : PassivePerk
     protected override void Init()
     {
         float[] temp;
-        // The tag must match the scene's spelling exactly, or no generators are found.
-        var generators = GameObject.FindGameObjectsWithTag("Genrator");
+        // Generators carry the scene tag "Generator", as Maniac looks them up.
+        var generators = GameObject.FindGameObjectsWithTag("Generator");
         foreach(var i in generators)
         {
             temp = i.GetComponent<ActivatableManager>().GetActivable<GeneratorRepairObject>().Bonuses;

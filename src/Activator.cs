@@ -1,0 +1,86 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Одна активация объекта игроком: progress each frame, skill checks, the progress window.
+/// </summary>
+public class Activator
+{
+    /// <summary>
+    /// Активация закончилась.
+    /// </summary>
+    public event Action<IActivatable> OnEndActivate;
+
+    private User user;
+
+    private ActivatableObject target;
+
+    private float skillCheckTime;
+
+    /// <summary>
+    /// Показано ли окно прогресса этой активацией.
+    /// </summary>
+    private ActivableWindow window;
+
+    public Activator(User user)
+    {
+        this.user = user;
+    }
+
+    public bool IsActivating { get { return target != null; } }
+
+    public void Begin(ActivatableObject activatable)
+    {
+        target = activatable;
+        skillCheckTime = 0f;
+        target.BeginActivate(user);
+        window = null;
+        if (user.photonView.isMine && target.FullProgress > 0)
+        {
+            window = Window.GetWindow<ActivableWindow>();
+            window.Activatable = target;
+            window.Loading(target.Progress / target.FullProgress);
+            window.Show();
+        }
+    }
+
+    /// <summary>
+    /// Шаг активации; it ends once the object is out of reach or can no longer be activated.
+    /// </summary>
+    public void Update()
+    {
+        if (target == null || !target.CanActivate(user) || !user.Activator.InReach(target))
+        {
+            End();
+            return;
+        }
+
+        target.Progress += target.ProgressRate * Time.deltaTime;
+
+        if (window != null)
+            window.Loading(target.Progress / target.FullProgress);
+
+        if (target.SkillCheckPeriod > 0)
+        {
+            skillCheckTime += Time.deltaTime;
+            SkillCheckWindow skillCheck = Window.GetWindow<SkillCheckWindow>();
+            if (skillCheckTime >= target.SkillCheckPeriod && user.photonView.isMine && !skillCheck.gameObject.activeSelf)
+            {
+                skillCheckTime = 0f;
+                skillCheck.SkillChecker = target;
+                skillCheck.Show();
+            }
+        }
+    }
+
+    public void End()
+    {
+        ActivatableObject ended = target;
+        target = null;
+        if (window != null)
+            window.Hide();
+        if (ended != null)
+            ended.EndActivate(user);
+        if (OnEndActivate != null) OnEndActivate(ended);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Объект, имеющий положение в сцене.
+/// </summary>
+public interface ITransformable
+{
+    Transform transform { get; }
+}

@@ -1,0 +1,13 @@
+/// <summary>
+/// Состояние выжившего. The order matters: Maniac counts every state before Dead as hittable.
+/// </summary>
+public enum SurvivorState
+{
+    Disconnect,
+    Healthy,
+    Wounded,
+    Сreepy,
+    Helpless,
+    Dead,
+    Free
+}
