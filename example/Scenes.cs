@@ -210,13 +210,28 @@ public static class Scenes
         }
         else
         {
-            user.AddComponent<FootprintController>().bloodEffect = Make("Blood", user.transform);
+            FootprintController footprints = user.AddComponent<FootprintController>();
+            footprints.bloodEffect = Make("Blood", user.transform);
+            Set(footprints, "Distance", 1f);
             user.AddComponent<Survivor>();
             user.AddComponent<HealableObject>().Icon = new Sprite { name = "Heal" };
             user.AddComponent<HealSelfObject>().Icon = new Sprite { name = "Heal Self" };
             user.AddComponent<OneMoreChanceObject>();
         }
         user.SetActive(true);
+    }
+
+    /// <summary>A grenade thrown from a place in a direction, as its prefab would be spawned.</summary>
+    public static Grenade ThrowGrenade(Vector3 place, Vector3 direction)
+    {
+        GameObject gameObject = Make("Grenade", null, place);
+        gameObject.AddComponent<Rigidbody>();
+        gameObject.AddComponent<MeshRenderer>();
+        Grenade grenade = gameObject.AddComponent<Grenade>();
+        grenade.diraction = direction;
+        grenade.Boom = Make("Boom", gameObject.transform);
+        gameObject.SetActive(true);
+        return grenade;
     }
 
     private static PersonInfo Person(string name, string description, bool open, params Perk[] perks)

@@ -1,56 +1,27 @@
 using System;
-using UnityEngine;
 
 /// <summary>
-/// Самолечение раненого выжившего.
+/// Самолечение раненого выжившего: healing as HealableObject heals, by the survivor himself.
 /// </summary>
-[RequireComponent(typeof(Survivor))]
-public class HealSelfObject : ActivatableObject
+public class HealSelfObject : HealableObject
 {
     /// <summary>
     /// Начало и конец самолечения.
     /// </summary>
-    public static event Action<Survivor> OnBeginHeal, OnEndHeal;
-
-    [SerializeField] private float healTime = 20f;
-
-    private float progress;
-
-    private Survivor survivor;
-
-    private void Awake()
-    {
-        survivor = GetComponent<Survivor>();
-    }
+    public new static event Action<Survivor> OnBeginHeal, OnEndHeal;
 
     public override bool CanActivate(User user)
     {
-        return user == survivor && survivor.State == SurvivorState.Wounded;
+        return user == patient && patient.State == SurvivorState.Wounded;
     }
-
-    public override float Progress
-    {
-        get { return progress; }
-        set
-        {
-            progress = value;
-            if (progress >= healTime)
-            {
-                progress = 0f;
-                survivor.State = SurvivorState.Healthy;
-            }
-        }
-    }
-
-    public override float FullProgress { get { return healTime; } }
 
     public override void BeginActivate(User user)
     {
-        if (OnBeginHeal != null) OnBeginHeal(survivor);
+        if (OnBeginHeal != null) OnBeginHeal(patient);
     }
 
     public override void EndActivate(User user)
     {
-        if (OnEndHeal != null) OnEndHeal(survivor);
+        if (OnEndHeal != null) OnEndHeal(patient);
     }
 }

@@ -16,7 +16,7 @@ public class HealableObject : ActivatableObject
 
     private float progress;
 
-    private Survivor patient;
+    protected Survivor patient;
 
     private void Awake()
     {
