@@ -144,8 +144,12 @@ public static class Scenes
             GameObject generator = Make("Generator " + i, null, new Vector3(10f * (i + 1), 0f, 10f), 1.5f);
             generator.tag = "Generator";
             generator.AddComponent<XRayObject>();
-            generator.AddComponent<Generator>().light = generator.AddComponent<Light>();
-            generator.AddComponent<GeneratorRepairObject>().SkillCheckPeriod = 15f;
+            Generator repaired = generator.AddComponent<Generator>();
+            repaired.light = generator.AddComponent<Light>();
+            repaired.photonView.ObservedComponents.Add(repaired);
+            GeneratorRepairObject repair = generator.AddComponent<GeneratorRepairObject>();
+            repair.SkillCheckPeriod = 15f;
+            repair.Icon = new Sprite { name = "Repair" };
             generator.SetActive(true);
         }
         GameObject gallows = Make("Gallows", null, new Vector3(-10f, 0f, 10f), 0f);
@@ -162,7 +166,7 @@ public static class Scenes
         GameObject lever = Make("Door Lever", null, new Vector3(3f, 0f, 25f), 1.5f);
         lever.AddComponent<Animator>();
         Set(lever.AddComponent<DoorLever>(), "door", door.GetComponent<Door>());
-        lever.AddComponent<DoorLeverObject>();
+        lever.AddComponent<DoorLeverObject>().Icon = new Sprite { name = "Lever" };
         lever.SetActive(true);
 
         // As the matchmaking would: the local player plays his role; beside a survivor the second

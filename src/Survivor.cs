@@ -91,9 +91,12 @@ public class Survivor : User
         }
     }
 
+    /// <summary>
+    /// His player left: a hanged survivor dies on the hook, one still in play is disconnected.
+    /// </summary>
     internal void OnPhotonPlayerDisconnected(PhotonPlayer player)
     {
-        if (player.ID == ID)
-            State = SurvivorState.Disconnect;
+        if (player.ID == ID && State != SurvivorState.Dead && State != SurvivorState.Free)
+            State = State == SurvivorState.Helpless ? SurvivorState.Dead : SurvivorState.Disconnect;
     }
 }
