@@ -455,7 +455,7 @@ public static class Engine
                 if (!s.destroyed) Send(s, message, other);
     }
 
-    // Instantiate: a memberwise copy of each component, with references into the copied tree remapped.
+    // Instantiate: a memberwise copy of the GameObject's tree and its components.
     internal static T Clone<T>(T original, Transform parent) where T : Object
     {
         GameObject src = original as GameObject ?? (original as Component)?.go;
@@ -463,9 +463,6 @@ public static class Engine
         var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
         GameObject copy = CopyTree(src, map);
         copy.name = src.name + "(Clone)";
-        foreach (Component c in map.Values.OfType<Component>().Where(c => !(c is Transform)))
-            for (Type k = c.GetType(); k != typeof(Component); k = k.BaseType)
-                foreach (FieldInfo f in k.GetFields(Any)) f.SetValue(c, Map(f.GetValue(c), map));
         if (parent) copy.transform.Attach(parent);
         else { copy.transform.localPosition = src.transform.position; copy.transform.localRotation = src.transform.rotation; }
         copy.self = src.self;
@@ -495,27 +492,5 @@ public static class Engine
             cg.transform.Attach(g.transform);
         }
         return g;
-    }
-
-    static object Map(object v, Dictionary<Object, Object> map)
-    {
-        Type type = v?.GetType();
-        Type generic = type != null && type.IsGenericType ? type.GetGenericTypeDefinition() : null;
-        switch (v)
-        {
-            case Object o: return map.TryGetValue(o, out Object n) ? n : o;
-            case Delegate _: return null;
-            case Events.UnityEvent _: return Activator.CreateInstance(type);
-            case Array a when a.Rank == 1:
-                a = (Array)a.Clone();
-                for (int i = 0; i < a.Length; i++) a.SetValue(Map(a.GetValue(i), map), i);
-                return a;
-            case IList l when generic == typeof(List<>):
-                var list = (IList)Activator.CreateInstance(type);
-                foreach (object x in l) list.Add(Map(x, map));
-                return list;
-            case IDictionary _ when generic == typeof(Dictionary<,>): return Activator.CreateInstance(type, v);
-            default: return v;
-        }
     }
 }
