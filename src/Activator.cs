@@ -60,11 +60,11 @@ public class Activator
         if (window != null)
             window.Loading(target.Progress / target.FullProgress);
 
-        if (target.SkillCheckPeriod > 0)
+        if (target.SkillCheckPeriod > 0 && user.photonView.isMine)
         {
             skillCheckTime += Time.deltaTime;
-            SkillCheckWindow skillCheck = Window.GetWindow<SkillCheckWindow>();
-            if (skillCheckTime >= target.SkillCheckPeriod && user.photonView.isMine && !skillCheck.gameObject.activeSelf)
+            SkillCheckWindow skillCheck = skillCheckTime >= target.SkillCheckPeriod ? Window.GetWindow<SkillCheckWindow>() : null;
+            if (skillCheck != null && !skillCheck.gameObject.activeSelf)
             {
                 skillCheckTime = 0f;
                 skillCheck.SkillChecker = target;

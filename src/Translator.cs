@@ -20,10 +20,7 @@ public static class Translator
                 { "You escaped!", "Вы сбежали!" },
                 { "You are dead!", "Вы погибли!" },
                 { "Play", "Играть" },
-                { "Back", "Назад" },
-                { "Locked", "Закрыто" },
-                { "Survivor", "Выживший" },
-                { "Maniac", "Маньяк" }
+                { "Back", "Назад" }
             }
         }
     };
