@@ -4,7 +4,6 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "ISeeYou", menuName = "Perks/Maniac/I See You")]
 public class ISeeYouPerk : PassivePerk
 {
-    private bool mode;
     private List<XRayObject> list;
     private Transform maniac;
 
