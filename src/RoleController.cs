@@ -52,11 +52,14 @@ public class RoleController : MonoBehaviour
 
         // A dead survivor loses; a hunter's round ends once no survivor is in play, won when none
         // escaped.
-        var survivors = User.All.OfType<Survivor>().ToList();
         if (mine is Survivor && (mine as Survivor).State == SurvivorState.Dead)
             Finish(false);
-        else if (mine is Maniac && survivors.Count > 0 && survivors.All(s => s.State == SurvivorState.Dead || s.State == SurvivorState.Free || s.State == SurvivorState.Disconnect))
-            Finish(survivors.All(s => s.State != SurvivorState.Free));
+        else if (mine is Maniac)
+        {
+            var survivors = User.All.OfType<Survivor>().ToList();
+            if (survivors.Count > 0 && survivors.All(s => s.State == SurvivorState.Dead || s.State == SurvivorState.Free || s.State == SurvivorState.Disconnect))
+                Finish(survivors.All(s => s.State != SurvivorState.Free));
+        }
     }
 
     private void Finish(bool win)
