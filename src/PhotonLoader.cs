@@ -2,12 +2,32 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Загрузчик уровней: shows its loading window and loads a level, through Photon in a room. Kept
+/// Level loader: shows its loading window while a level loads, through Photon in a room. Kept
 /// across scenes.
 /// </summary>
 public class PhotonLoader : Singleton<PhotonLoader>
 {
     [SerializeField] private Window loadingWindow = null;
+
+    protected override void Awake()
+    {
+        base.Awake();
+        SceneManager.sceneLoaded += SceneLoaded;
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        SceneManager.sceneLoaded -= SceneLoaded;
+    }
+
+    /// <summary>
+    /// Уровень загружен: скрыть окно загрузки.
+    /// </summary>
+    private void SceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        OffWindow();
+    }
 
     public static void LoadLevelPhoton(string name)
     {

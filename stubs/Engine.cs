@@ -378,6 +378,7 @@ public static class Engine
         foreach (GameObject g in objects.ToArray()) if (g.transform.parentT is null && !g.keep && !g.asset) Kill(g);
         sceneName = name;
         build();
+        SceneManagement.SceneManager.Loaded(name);
     }
 
     // Invoke: the parameterless method of that name, also on inactive objects.

@@ -102,6 +102,9 @@ namespace UnityEngine.Assertions
 
 namespace UnityEngine.SceneManagement
 {
+    /// <summary>How a scene is loaded; the host loads every scene singly.</summary>
+    public enum LoadSceneMode { Single, Additive }
+
     /// <summary>A loaded scene.</summary>
     public struct Scene
     {
@@ -109,10 +112,12 @@ namespace UnityEngine.SceneManagement
         public string name { get; }
     }
 
-    /// <summary>Loads the scenes the host registered, at the end of the frame.</summary>
+    /// <summary>Loads the scenes the host registered, at the end of the frame; sceneLoaded follows each build.</summary>
     public static class SceneManager
     {
+        public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static void LoadScene(string sceneName) => Engine.pendingScene = sceneName;
+        internal static void Loaded(string sceneName) => sceneLoaded?.Invoke(new Scene(sceneName), LoadSceneMode.Single);
         public static Scene GetActiveScene() => new Scene(Engine.sceneName);
     }
 }

@@ -7,6 +7,9 @@ namespace UnityEngine.Events
     /// <summary>A parameterless callback.</summary>
     public delegate void UnityAction();
 
+    /// <summary>A callback with two arguments.</summary>
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
     /// <summary>A list of callbacks run by Invoke.</summary>
     public class UnityEvent
     {
