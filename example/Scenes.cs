@@ -117,7 +117,6 @@ public static class Scenes
         Set(skill.AddComponent<SkillCheckWindow>(), "Area", SkillArea, "NormalArea", MakeImage("Normal", SkillArea), "GoodArea", MakeImage("Good", SkillArea), "Indicator", SkillIndicator);
         SkillArea.gameObject.SetActive(true);
         Make("Flash Window", canvas.transform).AddComponent<Image>().gameObject.AddComponent<FlashWindow>();
-        Make("Blood Window", canvas.transform).AddComponent<BloodWindow>();
         Make("Activate Button", canvas.transform).AddComponent<Image>().gameObject.AddComponent<ActivateButton>().gameObject.SetActive(true);
 
         GameObject hud = Make("Statistics", canvas.transform);
@@ -164,6 +163,7 @@ public static class Scenes
         Set(door.AddComponent<Door>(), "exit", exit);
         door.SetActive(true);
         GameObject lever = Make("Door Lever", null, new Vector3(3f, 0f, 25f), 1.5f);
+        lever.tag = "DoorLever";
         lever.AddComponent<Animator>();
         Set(lever.AddComponent<DoorLever>(), "door", door.GetComponent<Door>());
         lever.AddComponent<DoorLeverObject>().Icon = new Sprite { name = "Lever" };

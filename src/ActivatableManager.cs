@@ -11,7 +11,7 @@ public class ActivatableManager : MonoBehaviour
     public ActivatableObject[] Objects { get { return GetComponents<ActivatableObject>(); } }
 
     /// <summary>
-    /// Объект типа T, or null.
+    /// Объект типа T или null.
     /// </summary>
     public T GetActivable<T>() where T : ActivatableObject
     {

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Объект, который игрок активирует, удерживая действие: its progress grows by ProgressRate each
-/// second of activation.
+/// Объект, который игрок активирует, удерживая действие: его прогресс растёт на ProgressRate
+/// каждую секунду активации.
 /// </summary>
 [RequireComponent(typeof(ActivatableManager))]
 public abstract class ActivatableObject : MonoBehaviour, IActivatable

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Одна активация объекта игроком: progress each frame, skill checks, the progress window.
+/// Одна активация объекта игроком: прогресс каждый кадр, проверки навыка, окно прогресса.
 /// </summary>
 public class Activator
 {
@@ -18,7 +18,7 @@ public class Activator
     private float skillCheckTime;
 
     /// <summary>
-    /// Показано ли окно прогресса этой активацией.
+    /// Окно прогресса, показанное этой активацией, или null.
     /// </summary>
     private ActivableWindow window;
 
@@ -45,7 +45,7 @@ public class Activator
     }
 
     /// <summary>
-    /// Шаг активации; it ends once the object is out of reach or can no longer be activated.
+    /// Шаг активации; конец, если объект вне досягаемости или его уже нельзя активировать.
     /// </summary>
     public void Update()
     {

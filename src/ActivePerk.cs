@@ -1,5 +1,5 @@
 /// <summary>
-/// Перк только с активным проявлением: it has no passive charge, so its passive side never starts.
+/// A perk with only an active side: it has no passive charge, so its passive side never starts.
 /// </summary>
 public abstract class ActivePerk : Perk
 {

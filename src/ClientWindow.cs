@@ -1,5 +1,5 @@
 /// <summary>
-/// Окно подключения к игре. Adds nothing of its own; all behaviour comes from Window.
+/// Окно подключения к игре. Своего ничего не добавляет; всё поведение — из Window.
 /// </summary>
 public class ClientWindow : Window
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Дверь выхода. Opening it makes the exit behind it reachable.
+/// Дверь выхода. Её открытие делает доступным выход за ней.
 /// </summary>
 public class Door : MonoBehaviour
 {

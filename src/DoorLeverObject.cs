@@ -1,7 +1,9 @@
+using UnityEngine;
+
 /// <summary>
-/// Открытие двери рычагом, once no generator is needed.
+/// Открытие двери рычагом, когда генераторы не нужны.
 /// </summary>
-[UnityEngine.RequireComponent(typeof(DoorLever))]
+[RequireComponent(typeof(DoorLever))]
 public class DoorLeverObject : ActivatableObject
 {
     private DoorLever lever;

@@ -6,7 +6,7 @@ using UnityEngine;
 public class Footprint : MonoBehaviour
 {
     /// <summary>
-    /// Показать след на time секунд, then it goes back to the pool hidden.
+    /// Показать след на time секунд, затем он скрытым возвращается в пул.
     /// </summary>
     public void Show(float time)
     {

@@ -7,7 +7,7 @@ using UnityEngine;
 public class GeneratorRepairObject : ActivatableObject
 {
     /// <summary>
-    /// Бонус прогресса за проверку навыка, indexed by Validate; Fail's entry is a loss.
+    /// Бонус прогресса за проверку навыка, по индексу Validate; элемент Fail — потеря.
     /// </summary>
     public float[] Bonuses = { -5f, 2f, 4f };
 

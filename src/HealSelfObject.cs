@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// Самолечение раненого выжившего: healing as HealableObject heals, by the survivor himself.
+/// Самолечение раненого выжившего: лечение, как в HealableObject, но самим выжившим.
 /// </summary>
 public class HealSelfObject : HealableObject
 {

@@ -74,11 +74,14 @@ public class ISeeYouPerk : PassivePerk
     /// </summary>
     private void XRayOff(Survivor sur1, Survivor sur2)
     {
+        sur1.GetComponent<XRayObject>().Deactivate();
+        sur2.GetComponent<XRayObject>().Deactivate();
         list.Remove(sur1.GetComponent<XRayObject>());
         list.Remove(sur2.GetComponent<XRayObject>());
     }
     private void XRayOff(Survivor sur)
     {
+        sur.GetComponent<XRayObject>().Deactivate();
         list.Remove(sur.GetComponent<XRayObject>());
     }
 }

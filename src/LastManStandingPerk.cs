@@ -53,24 +53,27 @@ public class LastManStandingPerk : PassivePerk
         DoorLeverObject door;
         foreach (var i in User.All)
         {
-            // Only survivors present at Init are tracked, and a survivor without a
-            // GeneratorRepairObject adds nothing to repairs.
+            // Only survivors present at Init are tracked.
             if(i is Survivor)
             {
                 sur = i as Survivor;
                 list.Add(sur);
                 sur.OnUpdateState += UpdateState;
-                repair = sur.GetComponent<ActivatableManager>().GetActivable<GeneratorRepairObject>();
-                if (repair != null)
-                {
-                    repairs.Add(repair);
-                }
             }
         }
-        // Door levers are looked up on objects tagged "Gallows", and objects without a
+        // Repair objects sit on the generators, as LeaderPerk reads them.
+        foreach (var i in GameObject.FindGameObjectsWithTag("Generator"))
+        {
+            repair = i.GetComponent<ActivatableManager>().GetActivable<GeneratorRepairObject>();
+            if (repair != null)
+            {
+                repairs.Add(repair);
+            }
+        }
+        // Door levers are looked up on objects tagged "DoorLever", and objects without a
         // DoorLeverObject are skipped.
-        var gallows = GameObject.FindGameObjectsWithTag("Gallows");
-        foreach(var i in gallows)
+        var levers = GameObject.FindGameObjectsWithTag("DoorLever");
+        foreach(var i in levers)
         {
             door = i.GetComponent<ActivatableManager>().GetActivable<DoorLeverObject>();
             if(door!=null)

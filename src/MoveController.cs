@@ -41,7 +41,7 @@ public class MoveController : Photon.MonoBehaviour
     }
 
     /// <summary>
-    /// Замедлить: speed is multiplied by factor for time seconds.
+    /// Замедлить: скорость умножается на factor на time секунд.
     /// </summary>
     public void Slow(float factor, float time)
     {

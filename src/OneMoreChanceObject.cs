@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ещё один шанс: a hanged survivor gets one skill check; Good or Normal frees him.
+/// One more chance: a hanged survivor gets one skill check; Good or Normal frees him.
 /// </summary>
 [RequireComponent(typeof(Survivor))]
 public class OneMoreChanceObject : ActivatableObject
@@ -18,8 +18,6 @@ public class OneMoreChanceObject : ActivatableObject
 
     private Survivor survivor;
 
-    private bool checkDone;
-
     private float goodThreshold, normalThreshold;
 
     private void Awake()
@@ -29,7 +27,7 @@ public class OneMoreChanceObject : ActivatableObject
 
     public override bool CanActivate(User user)
     {
-        return user == survivor && OneMoreChance && !checkDone && survivor.State == SurvivorState.Helpless;
+        return user == survivor && OneMoreChance && survivor.State == SurvivorState.Helpless;
     }
 
     public override float Progress { get { return 0f; } set { } }
@@ -47,17 +45,12 @@ public class OneMoreChanceObject : ActivatableObject
         window.Show();
     }
 
-    public override void EndActivate(User user)
-    {
-        checkDone = false;
-    }
-
     /// <summary>
-    /// The activation ends after this one check.
+    /// The check spends the chance until the perk sets it again, so the activation ends after it.
     /// </summary>
     public override void SkillCheck(Validate result)
     {
-        checkDone = true;
+        OneMoreChance = false;
         SkillCheckWindow.GoodThreshold = goodThreshold;
         SkillCheckWindow.NormalThreshold = normalThreshold;
         if (result != Validate.Fail)

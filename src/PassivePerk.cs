@@ -1,5 +1,5 @@
 /// <summary>
-/// Перк только с пассивным проявлением: it is never activable and has no active timers.
+/// A perk with only a passive side: it is never activable and has no active timers.
 /// </summary>
 public abstract class PassivePerk : Perk
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Кнопка перка: shows whether its perk is ready and its cooldown; pressing it activates the perk.
+/// Кнопка перка: показывает, готов ли её перк, и его кулдаун; нажатие активирует перк.
 /// </summary>
 [RequireComponent(typeof(Image), typeof(Button))]
 public class PerkButton : MonoBehaviour

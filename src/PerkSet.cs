@@ -7,7 +7,7 @@ using System;
 public class PerkSet
 {
     /// <summary>
-    /// Перки, которые получают кнопки. Empty slots are null.
+    /// Перки, которые получают кнопки. Пустые слоты — null.
     /// </summary>
     public Perk[] ActivePerks;
 }

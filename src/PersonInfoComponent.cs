@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Модель персонажа в окне выбора с его описанием. Init prepares nothing yet; the window calls it
-/// for every model.
+/// Модель персонажа в окне выбора с его описанием. Init пока ничего не готовит; окно вызывает его
+/// у каждой модели.
 /// </summary>
 public class PersonInfoComponent : MonoBehaviour
 {

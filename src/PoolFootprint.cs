@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Пул следов: a hidden footprint is handed out again, a new one is made when none is free.
+/// Пул следов: скрытый след выдаётся снова, новый создаётся, когда свободных нет.
 /// </summary>
 public class PoolFootprint : MonoBehaviour, IPoolFootprint
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Правила матча: generators still needed, and the end of the round that nothing else ends.
+/// Match rules: the generators still needed, and the end of the round that nothing else ends.
 /// </summary>
 public class RoleController : MonoBehaviour
 {

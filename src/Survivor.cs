@@ -14,7 +14,7 @@ public class Survivor : User
     private SurvivorState state = SurvivorState.Healthy;
 
     /// <summary>
-    /// Состояние выжившего. Turning Dead counts a kill for the maniac.
+    /// Состояние выжившего. Переход в Dead — убийство в зачёт маньяку.
     /// </summary>
     public SurvivorState State
     {
@@ -38,7 +38,7 @@ public class Survivor : User
     private float hangUpProgress;
 
     /// <summary>
-    /// Остаток шкалы повешения; at 0 the survivor dies.
+    /// Остаток шкалы повешения; при 0 выживший умирает.
     /// </summary>
     public float HangUpProgress
     {
@@ -59,7 +59,7 @@ public class Survivor : User
     }
 
     /// <summary>
-    /// Урон: Healthy to Wounded to Сreepy.
+    /// Урон: Healthy → Wounded → Сreepy.
     /// </summary>
     public void Damage()
     {
@@ -70,7 +70,7 @@ public class Survivor : User
     }
 
     /// <summary>
-    /// Двойной урон: straight to Сreepy.
+    /// Двойной урон: сразу в Сreepy.
     /// </summary>
     public void DoubleDamage()
     {
@@ -79,7 +79,7 @@ public class Survivor : User
     }
 
     /// <summary>
-    /// Повесить выжившего на ближайшую свободную виселицу, on his own client.
+    /// Повесить выжившего на ближайшую свободную виселицу, на его клиенте.
     /// </summary>
     [PunRPC]
     internal void HangUp(int id)

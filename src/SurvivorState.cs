@@ -1,5 +1,5 @@
 /// <summary>
-/// Состояние выжившего. The order matters: Maniac counts every state before Dead as hittable.
+/// Survivor state. The order matters: Maniac counts every state before Dead as hittable.
 /// </summary>
 public enum SurvivorState
 {

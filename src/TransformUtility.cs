@@ -6,8 +6,8 @@ using UnityEngine;
 public static class TransformUtility
 {
     /// <summary>
-    /// Смотрит ли from на to: to lies within distance and within half of angle either side of
-    /// from.forward.
+    /// Смотрит ли from на to: to не дальше distance и отклонён от from.forward не более чем
+    /// на angle/2.
     /// </summary>
     public static bool IsLooked(Transform from, Transform to, float angle, float distance)
     {

@@ -7,7 +7,7 @@ using System.Globalization;
 public static class Translator
 {
     /// <summary>
-    /// Язык игрока (two-letter code), the system's by default.
+    /// Язык игрока (двухбуквенный код), по умолчанию системный.
     /// </summary>
     public static string Language = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
 
@@ -19,14 +19,13 @@ public static class Translator
                 { "Defeat!", "Поражение!" },
                 { "You escaped!", "Вы сбежали!" },
                 { "You are dead!", "Вы погибли!" },
-                { "Play", "Играть" },
-                { "Back", "Назад" }
+                { "Play", "Играть" }
             }
         }
     };
 
     /// <summary>
-    /// Перевести текст; a text the table lacks is given back as it is.
+    /// Перевести текст; текст, которого нет в таблице, возвращается как есть.
     /// </summary>
     public static string Translate(string text)
     {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Активатор игрока: finds what he may activate in reach and runs his activation.
+/// Player activator: finds what he may activate in reach and runs his activation.
 /// </summary>
 public class UserActivator : MonoBehaviour
 {

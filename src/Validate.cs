@@ -1,5 +1,5 @@
 /// <summary>
-/// Результат проверки навыка. The value is the index into a bonus table, Fail being 0.
+/// Результат проверки навыка. Значение — индекс в таблице бонусов, у Fail это 0.
 /// </summary>
 public enum Validate
 {

@@ -2,13 +2,13 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Окно интерфейса. A window is shown by activating its GameObject and hidden by deactivating it;
-/// subclasses may animate both through the default coroutines.
+/// Окно интерфейса. Показ окна — активация его GameObject, скрытие — деактивация; наследники
+/// могут анимировать и то и другое через корутины по умолчанию.
 /// </summary>
 public class Window : MonoBehaviour
 {
     /// <summary>
-    /// Найти окно типа T, even while it is inactive.
+    /// Найти окно типа T, даже неактивное.
     /// </summary>
     public static T GetWindow<T>() where T : Window
     {
@@ -46,7 +46,7 @@ public class Window : MonoBehaviour
     }
 
     /// <summary>
-    /// Скрыть окно. Ignored while it is hidden.
+    /// Скрыть окно, если оно не скрыто.
     /// </summary>
     public void Hide()
     {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Объект, видимый сквозь стены, while activated.
+/// Объект, пока активирован, видим сквозь стены.
 /// </summary>
 public class XRayObject : MonoBehaviour
 {

@@ -136,9 +136,9 @@ public class MenuTests
             Text label = Named<Text>("Play Label");
             Assert.Equal("Играть", label.text);
             label.gameObject.SetActive(false);
-            label.text = "Back";
+            label.text = "Play";
             label.gameObject.SetActive(true);
-            Assert.Equal("Назад", label.text);
+            Assert.Equal("Играть", label.text);
             Translator.Language = "en";
             Assert.Equal("Victory!", Translator.Translate("Victory!"));
         }

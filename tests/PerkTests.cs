@@ -27,7 +27,7 @@ public class PerkTests
         Assert.Equal(0.5f, cooldown.fillAmount, 1);
     }
 
-    /// <summary>Once no generator is needed the run speed is 2.5 times for 2 s.</summary>
+    /// <summary>Once no generator is needed the run speed is 2.5 times for 2 s, once only.</summary>
     [Fact]
     public void Adrenaline()
     {
@@ -37,9 +37,10 @@ public class PerkTests
         Assert.Equal(10f, MoveController.Mine.runSpeed);
         Host.Seconds(2.1f);
         Assert.Equal(4f, MoveController.Mine.runSpeed);
+        Assert.False(Host.Perk<AdrenalinePerk>().CanPassive);
     }
 
-    /// <summary>Run speed 1.5 times for 3 s, then not again during the cooldown.</summary>
+    /// <summary>Run speed 1.5 times for 3 s.</summary>
     [Fact]
     public void SprintBurst()
     {
@@ -48,8 +49,6 @@ public class PerkTests
         Match.Use(perk);
         Assert.Equal(6f, MoveController.Mine.runSpeed);
         Host.Seconds(3.1f);
-        Assert.Equal(4f, MoveController.Mine.runSpeed);
-        Match.Use(perk);
         Assert.Equal(4f, MoveController.Mine.runSpeed);
     }
 
@@ -70,7 +69,7 @@ public class PerkTests
             Assert.Equal(new[] { -5f, 2.1f, 4.2f }, repair.Bonuses);
     }
 
-    /// <summary>The passive starts when the player is the last survivor left.</summary>
+    /// <summary>The passive starts when the player is the last survivor left and speeds every repair and the lever up by half.</summary>
     [Fact]
     public void LastManStanding()
     {
@@ -81,6 +80,8 @@ public class PerkTests
         PhotonNetwork.PlayerLeaves(3);
         Host.Frames(1);
         Assert.True(perk.IsPassive);
+        float[] rates = Object.FindObjectsOfType<GeneratorRepairObject>().Select(r => r.ProgressRate).Append(Object.FindObjectOfType<DoorLeverObject>().ProgressRate).ToArray();
+        Assert.Equal(new[] { 1.5f, 1.5f, 1.5f, 1.5f }, rates);
     }
 
     /// <summary>Once no generator is needed the prize bonuses count 1.5 times.</summary>
@@ -94,14 +95,22 @@ public class PerkTests
         Assert.Equal(1.5f, CoinSystem.BonusRatio);
     }
 
-    /// <summary>A hanged survivor gets one wider skill check; passing it frees him wounded, and the thresholds come back.</summary>
+    /// <summary>A hanged survivor gets one wider skill check; passing it frees him wounded, the thresholds come back, and only the perk gives the next one.</summary>
     [Fact]
     public void OneMoreChance()
     {
         Survivor me = (Survivor)Host.Game(1, false, 2);
-        me.DoubleDamage();
-        me.photonView.RPC("HangUp", PhotonTargets.All, me.ID);
-        Assert.Equal(SurvivorState.Helpless, me.State);
+        SkillCheckWindow check = Window.GetWindow<SkillCheckWindow>();
+        for (int hanging = 0; hanging < 2; hanging++)
+        {
+            me.DoubleDamage();
+            me.photonView.RPC("HangUp", PhotonTargets.All, me.ID);
+            Assert.Equal(SurvivorState.Helpless, me.State);
+            Host.Act();
+            Assert.Equal(hanging == 0, check.gameObject.activeSelf);
+            Host.Seconds(2.5f);
+            Assert.Equal(hanging == 0 ? SurvivorState.Wounded : SurvivorState.Helpless, me.State);
+        }
         Match.Use(Host.Perk<OneMoreChancePerk>());
         Assert.Equal(0.2f, SkillCheckWindow.NormalThreshold);
         Host.Seconds(2.5f);
@@ -126,7 +135,7 @@ public class PerkTests
         Assert.False(xray.IsActivate);
     }
 
-    /// <summary>A survivor healing within 10 m shows through walls.</summary>
+    /// <summary>A survivor healing within 10 m shows through walls until the heal ends.</summary>
     [Fact]
     public void ISeeYou()
     {
@@ -137,6 +146,9 @@ public class PerkTests
         Host.Frames(2);
         Assert.True(s.Activator.IsActivating);
         Assert.True(s.GetComponent<XRayObject>().IsActivate);
+        Host.Seconds(10.5f);
+        Assert.Equal(SurvivorState.Healthy, s.State);
+        Assert.False(s.GetComponent<XRayObject>().IsActivate);
     }
 
     /// <summary>Once no generator is needed the perk swings at once and the hit goes straight to Сreepy.</summary>

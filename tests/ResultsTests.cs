@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -5,11 +6,12 @@ using Xunit;
 
 public class ResultsTests
 {
-    /// <summary>Job 20: leaves the room, shows the model, credits and saves the prize, counts it up over 2 s, Menu goes to "Main".</summary>
+    /// <summary>Job 20: leaves the room, shows the model, credits and saves the prize, counts it up over 2 s, Menu goes to "Main" with the loading window hidden.</summary>
     [Fact]
     public void ResultsScreenPaysThePrizeAndReturnsToTheMenu()
     {
         Host.Reset();
+        Host.Load("Main");
         PhotonNetwork.EnterRoom(2);
         Scenes.UserInfo.Person = Scenes.Survivors[1];
         CoinSystem.AddPrize(25.5f, 10f);
@@ -26,6 +28,35 @@ public class ResultsTests
         Host.Frames(1);
         Assert.Equal("Main", SceneManager.GetActiveScene().name);
         Assert.NotNull(Scenes.Menu);
+        Assert.False(Resources.FindObjectsOfTypeAll<Window>().Single(w => w.name == "Loading Window").gameObject.activeSelf);
+    }
+
+    /// <summary>The round ends by itself: the hunter's once no survivor is in play, lost when one escaped; a survivor's when he dies on the hook.</summary>
+    [Fact]
+    public void TheRoundEndsWhenNoSurvivorIsInPlay()
+    {
+        string old = Translator.Language;
+        Translator.Language = "en";
+        try
+        {
+            Host.Game(0, true, 3);
+            ((Survivor)User.GetUser(3)).State = SurvivorState.Free;
+            Host.Frames(1);
+            Assert.Equal("Game", SceneManager.GetActiveScene().name);
+            ((Survivor)User.GetUser(2)).State = SurvivorState.Dead;
+            Host.Frames(1);
+            Assert.Equal("Defeat!", Scenes.WinTitle.text);
+            Survivor me = (Survivor)Host.Game(0, false, 2);
+            me.DoubleDamage();
+            me.photonView.RPC("HangUp", PhotonTargets.All, me.ID);
+            me.HangUpProgress = 0f;
+            Host.Frames(1);
+            Assert.Equal("You are dead!", Scenes.WinTitle.text);
+        }
+        finally
+        {
+            Translator.Language = old;
+        }
     }
 
     /// <summary>The results title by role and win.</summary>
