@@ -10,7 +10,7 @@ public class Transform : Component
 
     internal Transform() { }
 
-    public Vector3 localPosition { get; set; }
+    public Vector3 localPosition { get; internal set; }
     public Quaternion localRotation { get; set; } = Quaternion.identity;
 
     public Vector3 position
@@ -26,16 +26,9 @@ public class Transform : Component
     }
 
     public Vector3 forward => rotation * Vector3.forward;
-    public Vector3 right => rotation * Vector3.right;
-    public Vector3 up => rotation * Vector3.up;
-    public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];
 
-    public Transform parent
-    {
-        get => parentT;
-        set => SetParent(value);
-    }
+    public Transform parent => parentT;
 
     /// <summary>Reparents, keeping the world position and rotation.</summary>
     public void SetParent(Transform parent)
@@ -64,7 +57,6 @@ public class Collider : Component
 {
     public float radius { get; set; } = 0.5f;
     public bool isTrigger { get; set; }
-    public bool enabled { get; set; } = true;
 }
 
 /// <summary>Moves its transform by its velocity each frame; no gravity, no collisions.</summary>
@@ -79,12 +71,10 @@ public class Camera : Behaviour { }
 /// <summary>A light; lights nothing here.</summary>
 public class Light : Behaviour { }
 
-/// <summary>Keeps the bool parameters it is given; plays no animation.</summary>
+/// <summary>Plays no animation; the bool parameters it is given are not kept.</summary>
 public class Animator : Behaviour
 {
-    readonly Dictionary<string, bool> bools = new();
-    public void SetBool(string name, bool value) => bools[name] = value;
-    public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
+    public void SetBool(string name, bool value) { }
 }
 
 /// <summary>Draws nothing; only the enabled flag is kept.</summary>
@@ -99,10 +89,8 @@ public class MeshRenderer : Renderer { }
 /// <summary>Plays no sound; Played is the host's record of the clips it was asked to play (not engine API).</summary>
 public class AudioSource : Behaviour
 {
-    public AudioClip clip { get; set; }
     public List<AudioClip> Played = new();
     public void PlayOneShot(AudioClip clip) { if (clip != null) Played.Add(clip); }
-    public void Play() { if (clip != null) Played.Add(clip); }
 }
 
 /// <summary>A sound asset; holds no samples. The host may create blank ones.</summary>

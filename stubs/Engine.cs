@@ -31,7 +31,6 @@ public class Object
     public override string ToString() => name + " (" + GetType().Name + ")";
 
     public static void Destroy(Object obj, float t = 0f) => Engine.Destroy(obj, t);
-    public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null);
     public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Clone(original, parent);
     public static T FindObjectOfType<T>() where T : Object => Engine.Find<T>(false).FirstOrDefault();
     public static T[] FindObjectsOfType<T>() where T : Object => Engine.Find<T>(false);
@@ -92,25 +91,8 @@ public sealed class GameObject : Object
 
     public T GetComponent<T>() => GetComponents<T>().FirstOrDefault();
     public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-    public T GetComponentInChildren<T>()
-    {
-        if (!activeInHierarchy) return default(T);
-        T found = GetComponent<T>();
-        for (int i = 0; found == null && i < transform.children.Count; i++)
-            found = transform.children[i].go.GetComponentInChildren<T>();
-        return found;
-    }
 
     public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
-    public void SendMessage(string methodName) => Message(methodName);
-    public void SendMessage(string methodName, object value) => Message(methodName, value);
-
-    void Message(string methodName, params object[] args)
-    {
-        bool received = false;
-        foreach (MonoBehaviour s in GetComponents<MonoBehaviour>()) received |= Engine.Send(s, methodName, args);
-        if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-    }
 }
 
 /// <summary>Base of everything attached to a GameObject.</summary>
@@ -119,12 +101,8 @@ public class Component : Object
     internal GameObject go;
     public GameObject gameObject => go;
     public Transform transform => go.transform;
-    public string tag { get => go.tag; set => go.tag = value; }
     public T GetComponent<T>() => go.GetComponent<T>();
     public T[] GetComponents<T>() => go.GetComponents<T>();
-    public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-    public void SendMessage(string methodName) => go.SendMessage(methodName);
-    public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
 }
 
 /// <summary>A component that can be enabled and disabled.</summary>
@@ -136,7 +114,6 @@ public class Behaviour : Component
         get => isEnabled;
         set { if (isEnabled != value) { isEnabled = value; Engine.Refresh(this); } }
     }
-    public bool isActiveAndEnabled => on;
 }
 
 /// <summary>Base of scripts: receives the life cycle messages, runs Invokes and coroutines.</summary>
@@ -145,18 +122,16 @@ public class MonoBehaviour : Behaviour
     internal bool started;
 
     public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
-    public void CancelInvoke() => Engine.CancelInvoke(this);
-    public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine, null);
+    public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
     public Coroutine StartCoroutine(string methodName)
     {
         MethodInfo m = Engine.Method(GetType(), methodName, 0);
         if (m != null && typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-            return Engine.StartRoutine(this, (IEnumerator)Engine.Call(this, m), methodName);
+            return Engine.StartRoutine(this, (IEnumerator)Engine.Call(this, m));
         Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
         return null;
     }
     public void StopAllCoroutines() => Engine.StopRoutines(c => ReferenceEquals(c.owner, this));
-    public void StopCoroutine(string methodName) => Engine.StopRoutines(c => ReferenceEquals(c.owner, this) && c.method == methodName);
 }
 
 /// <summary>A data object outside the scene; live from CreateInstance until destroyed.</summary>
@@ -175,23 +150,13 @@ public class ScriptableObject : Object
     }
 }
 
-/// <summary>A running coroutine; yielding it waits for its end.</summary>
+/// <summary>A running coroutine.</summary>
 public sealed class Coroutine
 {
     internal MonoBehaviour owner;
     internal IEnumerator routine;
-    internal string method;
-    internal Coroutine parent;
-    internal bool done, waiting;
-    internal int frame, stepped = -1;
-    internal double wake = -1;
-}
-
-/// <summary>Yielded by a coroutine: resume once that many seconds of frame time have passed.</summary>
-public sealed class WaitForSeconds
-{
-    internal readonly float seconds;
-    public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    internal bool done;
+    internal int frame;
 }
 
 /// <summary>Yielded by a coroutine: resume in the next frame.</summary>
@@ -247,7 +212,7 @@ public static class Engine
             Triggers();
             PhotonNetwork.Serialize();
             foreach (Coroutine c in routines.ToArray())
-                if (!c.done && !c.waiting && c.stepped != Time.frameCount && (c.wake >= 0 ? now + Eps >= c.wake : Time.frameCount >= c.frame)) Step(c);
+                if (!c.done && Time.frameCount >= c.frame) Step(c);
             routines.RemoveAll(c => c.done);
             foreach (var t in timers.Where(t => t.due <= now + Eps).OrderBy(t => t.due).ToList())
                 if (timers.Remove(t) && !t.owner.destroyed) Call(t.owner, t.method);
@@ -389,17 +354,15 @@ public static class Engine
         else Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + name + " couldn't be called.");
     }
 
-    internal static void CancelInvoke(MonoBehaviour owner) => timers.RemoveAll(t => ReferenceEquals(t.owner, owner));
-
     // Coroutines: the first step runs inside StartCoroutine, then at most one step a frame.
-    internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string method)
+    internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
     {
         if (!owner.go.activeInHierarchy)
         {
             Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
             return null;
         }
-        var c = new Coroutine { owner = owner, routine = routine, method = method };
+        var c = new Coroutine { owner = owner, routine = routine };
         routines.Add(c);
         Step(c);
         return c;
@@ -412,29 +375,15 @@ public static class Engine
 
     static void Step(Coroutine c)
     {
-        if (c.done) return;
-        c.stepped = Time.frameCount;
-        bool more;
-        try { more = c.routine.MoveNext(); }
+        try { if (!c.routine.MoveNext()) c.done = true; }
         catch { c.done = true; throw; }
-        if (c.done) return;
-        if (!more)
-        {
-            c.done = true;
-            if (c.parent != null && c.parent.waiting) { c.parent.waiting = false; Step(c.parent); }
-            return;
-        }
-        object y = c.routine.Current;
-        c.wake = y is WaitForSeconds w ? now + w.seconds : -1;
         c.frame = Time.frameCount + 1;
-        if (y is IEnumerator nested) y = StartRoutine(c.owner, nested, null);
-        if (y is Coroutine sub && !sub.done) { sub.parent = c; c.waiting = true; }
     }
 
     // Triggers: spheres of the colliders' radii; a pair needs at least one trigger.
     static void Triggers()
     {
-        var cols = Active<Collider>().Where(c => c.enabled).ToList();
+        var cols = Active<Collider>();
         var before = touching;
         touching = new();
         for (int i = 0; i < cols.Count; i++)
@@ -459,23 +408,19 @@ public static class Engine
     // Instantiate: a memberwise copy of the GameObject's tree and its components.
     internal static T Clone<T>(T original, Transform parent) where T : Object
     {
-        GameObject src = original as GameObject ?? (original as Component)?.go;
-        if (src is null) throw new ArgumentException("Instantiate copies a GameObject or a component's GameObject");
-        var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-        GameObject copy = CopyTree(src, map);
+        GameObject src = original as GameObject ?? throw new ArgumentException("Instantiate copies a GameObject");
+        GameObject copy = CopyTree(src);
         copy.name = src.name + "(Clone)";
         if (parent) copy.transform.Attach(parent);
         else { copy.transform.localPosition = src.transform.position; copy.transform.localRotation = src.transform.rotation; }
         copy.self = src.self;
         Sync(copy);
-        return (T)(original is GameObject ? copy : map[original]);
+        return (T)(Object)copy;
     }
 
-    static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
+    static GameObject CopyTree(GameObject src)
     {
         var g = new GameObject(src.name) { tag = src.tag, self = false };
-        map[src] = g;
-        map[src.transform] = g.transform;
         g.transform.localPosition = src.transform.localPosition;
         g.transform.localRotation = src.transform.localRotation;
         foreach (Component c in src.components.Where(c => !(c is Transform) && !c.destroyed))
@@ -484,11 +429,10 @@ public static class Engine
             k.go = g;
             if (k is MonoBehaviour s) s.started = false;
             g.components.Add(k);
-            map[c] = k;
         }
         foreach (Transform child in src.transform.children)
         {
-            GameObject cg = CopyTree(child.go, map);
+            GameObject cg = CopyTree(child.go);
             cg.self = child.go.self;
             cg.transform.Attach(g.transform);
         }

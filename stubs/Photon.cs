@@ -33,7 +33,7 @@ public class Room
 }
 
 /// <summary>Who an RPC reaches.</summary>
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered }
 
 /// <summary>Marks a method that RPC may call.</summary>
 [AttributeUsage(AttributeTargets.Method)]
@@ -46,20 +46,12 @@ public class PhotonStream
     int read;
     public PhotonStream(bool write, object[] incomingData) { isWriting = write; data = new List<object>(incomingData ?? new object[0]); }
     public bool isWriting { get; }
-    public bool isReading => !isWriting;
-    public int Count => data.Count;
     public void SendNext(object obj) => data.Add(obj);
     public object ReceiveNext() => read < data.Count ? data[read++] : throw new InvalidOperationException("ReceiveNext past the " + data.Count + " values sent");
 }
 
-/// <summary>Who sent a message, about which view, and when.</summary>
-public struct PhotonMessageInfo
-{
-    public readonly PhotonPlayer sender;
-    public readonly PhotonView photonView;
-    public readonly double timestamp;
-    public PhotonMessageInfo(PhotonPlayer player, int timestamp, PhotonView view) { sender = player; this.timestamp = timestamp / 1000.0; photonView = view; }
-}
+/// <summary>About a message; the scripts read nothing from it, so it carries nothing here.</summary>
+public struct PhotonMessageInfo { }
 
 /// <summary>The network identity of a GameObject: its owner, its observed components and its RPCs.</summary>
 public class PhotonView : UnityEngine.MonoBehaviour
@@ -176,7 +168,7 @@ public static class PhotonNetwork
         foreach (PhotonView v in Engine.Find<PhotonView>(false))
         {
             PhotonPlayer owner = players.Find(p => p.ID == v.ownerId) ?? players.Find(p => p.ID == masterId);
-            var info = new PhotonMessageInfo(owner, (int)(Time.time * 1000), v);
+            var info = new PhotonMessageInfo();
             foreach (Component c in v.ObservedComponents.ToArray())
             {
                 MethodInfo m = c ? Engine.Method(c.GetType(), "OnPhotonSerializeView", 2) : null;

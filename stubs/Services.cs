@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
         public static bool GetButton(string buttonName) => held.Contains(buttonName);
         public static bool GetButtonDown(string buttonName) => down.Contains(buttonName);
-        public static bool GetMouseButton(int button) => held.Contains("\0mouse" + button);
         public static bool GetMouseButtonDown(int button) => down.Contains("\0mouse" + button);
 
         /// <summary>Host: sets an axis until changed.</summary>
@@ -38,10 +37,8 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, int> ints = new();
         public static bool HasKey(string key) => ints.ContainsKey(key);
-        public static int GetInt(string key) => GetInt(key, 0);
-        public static int GetInt(string key, int defaultValue) => ints.TryGetValue(key, out int v) ? v : defaultValue;
+        public static int GetInt(string key) => ints.TryGetValue(key, out int v) ? v : 0;
         public static void SetInt(string key, int value) => ints[key] = value;
-        public static void Save() { }
         public static void DeleteAll() => ints.Clear();
     }
 
@@ -82,7 +79,6 @@ namespace UnityEngine
     {
         public string fileName { get; set; }
         public string menuName { get; set; }
-        public int order { get; set; }
     }
 
     /// <summary>AddComponent first adds the named components that are missing.</summary>

@@ -15,8 +15,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke() { foreach (UnityAction call in calls.ToArray()) call(); }
     }
 }
@@ -42,17 +40,11 @@ namespace UnityEngine.UI
         public string text { get; set; } = "";
     }
 
-    /// <summary>Base of UI controls: interactable, and its image (by default the one on the same GameObject).</summary>
+    /// <summary>Base of UI controls: interactable, and its image (the one on the same GameObject).</summary>
     public class Selectable : Behaviour
     {
-        Image assigned;
         public bool interactable { get; set; } = true;
-
-        public Image image
-        {
-            get => assigned != null ? assigned : GetComponent<Image>();
-            set => assigned = value;
-        }
+        public Image image => GetComponent<Image>();
     }
 
     /// <summary>A button; the host presses it with onClick.Invoke().</summary>
@@ -61,12 +53,6 @@ namespace UnityEngine.UI
         /// <summary>The click event type.</summary>
         public class ButtonClickedEvent : UnityEvent { }
 
-        ButtonClickedEvent click = new();
-
-        public ButtonClickedEvent onClick
-        {
-            get => click;
-            set => click = value ?? new ButtonClickedEvent();
-        }
+        public ButtonClickedEvent onClick { get; } = new();
     }
 }
