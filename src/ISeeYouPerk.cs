@@ -74,10 +74,8 @@ public class ISeeYouPerk : PassivePerk
     /// </summary>
     private void XRayOff(Survivor sur1, Survivor sur2)
     {
-        sur1.GetComponent<XRayObject>().Deactivate();
-        sur2.GetComponent<XRayObject>().Deactivate();
-        list.Remove(sur1.GetComponent<XRayObject>());
-        list.Remove(sur2.GetComponent<XRayObject>());
+        XRayOff(sur1);
+        XRayOff(sur2);
     }
     private void XRayOff(Survivor sur)
     {
