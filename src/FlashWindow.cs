@@ -74,6 +74,5 @@ public class FlashWindow : Window
         // The loop stops just above zero, so full transparency is set explicitly.
         color.a = 0;
         image.color = color;
-        this.Invoke("Hide", stunTime);
     }
 }

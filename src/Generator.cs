@@ -76,6 +76,16 @@ public class Generator : Photon.MonoBehaviour
             userProgress.Add(id, prg);
     }
 
+    /// <summary>
+    /// Sends the local player's progress to the master at once: a last change within 0.3 s of
+    /// the previous update was not sent.
+    /// </summary>
+    internal void SendProgress()
+    {
+        if (PhotonNetwork.inRoom && userProgress.ContainsKey(PhotonNetwork.player.ID))
+            photonView.RPC("updateLocalProgress", PhotonTargets.MasterClient, PhotonNetwork.player.ID, userProgress[PhotonNetwork.player.ID]);
+    }
+
     void CalculateTotalProgress()
     {
         float temp = 0;

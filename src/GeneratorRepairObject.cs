@@ -31,6 +31,11 @@ public class GeneratorRepairObject : ActivatableObject
 
     public override float FullProgress { get { return generator.FullProgress; } }
 
+    public override void EndActivate(User user)
+    {
+        generator.SendProgress();
+    }
+
     public override void SkillCheck(Validate result)
     {
         Progress = Mathf.Max(0f, Progress + Bonuses[(int)result]);

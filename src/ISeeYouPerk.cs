@@ -31,6 +31,11 @@ public class ISeeYouPerk : PassivePerk
     }
     protected override void Init()
     {
+        // Handlers of an earlier match are dropped first, so each event is handled once.
+        HealableObject.OnBeginHeal -= XRayOn;
+        HealableObject.OnEndHeal -= XRayOff;
+        HealSelfObject.OnBeginHeal -= XRayOn;
+        HealSelfObject.OnEndHeal -= XRayOff;
         HealableObject.OnBeginHeal += XRayOn;
         HealableObject.OnEndHeal += XRayOff;
         HealSelfObject.OnBeginHeal += XRayOn;

@@ -158,12 +158,11 @@ public class Maniac : User
                 // swing hit at most one survivor.
                 foreach (Survivor survivor in survivors)
                 {
-                    CoinSystem.AddPrizeBonus(5f, 0f);
-
                     // This relies on the SurvivorState declaration order: every state declared
                     // before Dead counts as hittable.
                     if (survivor.State < SurvivorState.Dead)
                     {
+                        CoinSystem.AddPrizeBonus(5f, 0f);
                         if (DoubleDamage)
                             survivor.DoubleDamage();
                         else

@@ -59,8 +59,8 @@ public class OneMoreChancePerk : ActivePerk
     protected override void Init()
     {
         survivor = User.Mine as Survivor;
-        // Set at Init as well, so the flag is on before the perk is ever activated.
-        OneMoreChanceObject.OneMoreChance = true;
+        // Cleared at Init, so only the perk's activation gives the chance.
+        OneMoreChanceObject.OneMoreChance = false;
         OneMoreChanceObject.GoodArea = GoodArea;
         OneMoreChanceObject.NormalArea = NormalArea;
     }

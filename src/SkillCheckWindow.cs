@@ -53,7 +53,6 @@ public class SkillCheckWindow : Window {
 
 	// Проверка успешности попытки //
 	public void Check() {
-		percent -= Time.deltaTime / TotalTime;
 		Indicator.transform.localRotation = Quaternion.Euler(0f, 0f, percent * TotalRotate);
 		SkillChecker.Manager.SkillCheck(SkillChecker as ActivatableObject, ConvertValidate(percent));
 		// Stops CheckCoroutine so a click is not followed by a second Check when time runs out.

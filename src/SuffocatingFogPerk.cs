@@ -55,12 +55,12 @@ public class SuffocatingFogPerk : PassivePerk
         float distance = 0;
         foreach(var i in User.All)
         {
-            // The local player is skipped, and distance keeps the previous player's value, or 0 if
-            // none came before.
-            if(i.ID!=PhotonNetwork.player.ID)
+            // The local player is skipped.
+            if(i.ID==PhotonNetwork.player.ID)
             {
-                distance = Vector3.Distance(maniac.position, i.transform.position);
+                continue;
             }
+            distance = Vector3.Distance(maniac.position, i.transform.position);
             if(distance<Radius)
             {
                 if(!activateUser.Contains(i.ID))

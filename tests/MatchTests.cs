@@ -194,7 +194,7 @@ public class MatchTests
         Assert.Empty(Object.FindObjectsOfType<Footprint>());
     }
 
-    /// <summary>A grenade bursts after 2 s and flashes white only the player looking at it, then fades.</summary>
+    /// <summary>A grenade bursts after 2 s and flashes white only the player looking at it, then fades; a new flash soon after stays its full time.</summary>
     [Fact]
     public void AGrenadeInSightBlinds()
     {
@@ -210,9 +210,14 @@ public class MatchTests
         Assert.True(grenade.Boom.activeSelf);
         Assert.True(flash.gameObject.activeSelf);
         Assert.Equal(1f, flash.color.a);
-        Host.Seconds(2.5f);
+        Host.Seconds(0.7f);
+        Scenes.ThrowGrenade(me.transform.position + Vector3.forward, Vector3.forward);
+        Host.Seconds(1.8f);
         Assert.False(flash.gameObject.activeSelf);
         Assert.Equal(0f, flash.color.a);
+        Host.Seconds(1.8f);
+        Assert.True(flash.gameObject.activeSelf);
+        Assert.Equal(1f, flash.color.a);
     }
 
     /// <summary>Walk 2 m/s, run 4, slowed by the factor; the hunter cannot run.</summary>

@@ -95,22 +95,16 @@ public class PerkTests
         Assert.Equal(1.5f, CoinSystem.BonusRatio);
     }
 
-    /// <summary>A hanged survivor gets one wider skill check; passing it frees him wounded, the thresholds come back, and only the perk gives the next one.</summary>
+    /// <summary>A hanged survivor gets no check until the perk gives one wider skill check; passing it frees him wounded, the thresholds come back and the chance is spent.</summary>
     [Fact]
     public void OneMoreChance()
     {
         Survivor me = (Survivor)Host.Game(1, false, 2);
-        SkillCheckWindow check = Window.GetWindow<SkillCheckWindow>();
-        for (int hanging = 0; hanging < 2; hanging++)
-        {
-            me.DoubleDamage();
-            me.photonView.RPC("HangUp", PhotonTargets.All, me.ID);
-            Assert.Equal(SurvivorState.Helpless, me.State);
-            Host.Act();
-            Assert.Equal(hanging == 0, check.gameObject.activeSelf);
-            Host.Seconds(2.5f);
-            Assert.Equal(hanging == 0 ? SurvivorState.Wounded : SurvivorState.Helpless, me.State);
-        }
+        me.DoubleDamage();
+        me.photonView.RPC("HangUp", PhotonTargets.All, me.ID);
+        Assert.Equal(SurvivorState.Helpless, me.State);
+        Host.Act();
+        Assert.False(Window.GetWindow<SkillCheckWindow>().gameObject.activeSelf);
         Match.Use(Host.Perk<OneMoreChancePerk>());
         Assert.Equal(0.2f, SkillCheckWindow.NormalThreshold);
         Host.Seconds(2.5f);

@@ -52,7 +52,7 @@ public class RulesTests
         float offset = 1 - Scenes.SkillArea.rotation.eulerAngles.z / 360, before = g.Progress;
         for (int k = 0; w.gameObject.activeSelf; k++)
         {
-            Input.SetMouseButton(0, at.HasValue && (k - 2) / 60f >= offset + at.Value);
+            Input.SetMouseButton(0, at.HasValue && (k - 1) / 60f >= offset + at.Value);
             Engine.RunFrame(Program.Frame);
         }
         Input.SetMouseButton(0, false);
