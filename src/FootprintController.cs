@@ -42,11 +42,11 @@ public class FootprintController : Photon.MonoBehaviour
 
         set
         {
-            var tmp = _isActivate;
+            var previous = _isActivate;
             _isActivate = value;
 
-            if (!tmp && _isActivate && OnActivate != null) OnActivate();
-            if (tmp && !_isActivate && OnDeactivate != null) OnDeactivate();
+            if (!previous && _isActivate && OnActivate != null) OnActivate();
+            if (previous && !_isActivate && OnDeactivate != null) OnDeactivate();
         }
     }
 

@@ -28,12 +28,12 @@ public class Generator : Photon.MonoBehaviour
         }
         set
         {
-            float temp = allProgress;
+            float othersProgress = allProgress;
 
             // удаление сохранения с сервера
             if (userProgress.ContainsKey(PhotonNetwork.player.ID))
             {
-                temp -= userProgress[PhotonNetwork.player.ID];
+                othersProgress -= userProgress[PhotonNetwork.player.ID];
             }
             else
             {
@@ -41,20 +41,20 @@ public class Generator : Photon.MonoBehaviour
             }
 
 
-            float num = value - temp;
+            float ownProgress = value - othersProgress;
 
 
             // создание бонуса
-            if (num > userProgress[PhotonNetwork.player.ID])
-                CoinSystem.AddPrizeBonus((num - userProgress[PhotonNetwork.player.ID]) * 10 / FullProgress, 0);
+            if (ownProgress > userProgress[PhotonNetwork.player.ID])
+                CoinSystem.AddPrizeBonus((ownProgress - userProgress[PhotonNetwork.player.ID]) * 10 / FullProgress, 0);
 
-            allProgress += num - userProgress[PhotonNetwork.player.ID] ;
+            allProgress += ownProgress - userProgress[PhotonNetwork.player.ID] ;
 
-            updateLocalProgress(PhotonNetwork.player.ID, num);
+            updateLocalProgress(PhotonNetwork.player.ID, ownProgress);
 
             if (PhotonNetwork.inRoom && Time.time - progressUpdateTimeLast > progressUpdateTimeTotal)
             {
-                photonView.RPC("updateLocalProgress", PhotonTargets.MasterClient, PhotonNetwork.player.ID, num);
+                photonView.RPC("updateLocalProgress", PhotonTargets.MasterClient, PhotonNetwork.player.ID, ownProgress);
 
                 progressUpdateTimeLast = Time.time;
             }
@@ -88,17 +88,17 @@ public class Generator : Photon.MonoBehaviour
 
     void CalculateTotalProgress()
     {
-        float temp = 0;
+        float total = 0;
 
         foreach (int id in userProgress.Keys)
         {
-            temp += userProgress[id];
+            total += userProgress[id];
         }
 
-        if (temp > FullProgress)
-            temp = FullProgress;
+        if (total > FullProgress)
+            total = FullProgress;
 
-        allProgress = temp;
+        allProgress = total;
     }
 
     [PunRPC]

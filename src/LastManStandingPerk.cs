@@ -6,7 +6,7 @@ public class LastManStandingPerk : PassivePerk
 {
     [SerializeField]
     private float BonusPercent = 50;
-    private bool mode;
+    private bool isLastSurvivor;
     private List<Survivor> list;
     private List<GeneratorRepairObject> repairs;
     private List<DoorLeverObject> doorLevers;
@@ -40,11 +40,11 @@ public class LastManStandingPerk : PassivePerk
     }
     public override bool PassiveCondition
     {
-        get { return mode; }
+        get { return isLastSurvivor; }
     }
     protected override void Init()
     {
-        mode = false;
+        isLastSurvivor = false;
         list = new List<Survivor>();
         repairs = new List<GeneratorRepairObject>();
         doorLevers = new List<DoorLeverObject>();
@@ -92,9 +92,9 @@ public class LastManStandingPerk : PassivePerk
                 list.Remove(surv);
             }
         }
-        // This is evaluated on every state change of any survivor, so mode also turns true when
-        // the list already held one survivor at Init.
-        mode = list.Count == 1;
+        // This is evaluated on every state change of any survivor, so isLastSurvivor also turns
+        // true when the list already held one survivor at Init.
+        isLastSurvivor = list.Count == 1;
     }
 
     protected override void PassiveAction()

@@ -24,16 +24,16 @@ public class LeaderPerk : PassivePerk
     }
     protected override void Init()
     {
-        float[] temp;
+        float[] bonuses;
         // Generators carry the scene tag "Generator", as Maniac looks them up.
         var generators = GameObject.FindGameObjectsWithTag("Generator");
         foreach(var i in generators)
         {
-            temp = i.GetComponent<ActivatableManager>().GetActivable<GeneratorRepairObject>().Bonuses;
+            bonuses = i.GetComponent<ActivatableManager>().GetActivable<GeneratorRepairObject>().Bonuses;
             // Index 0 is left unscaled. With a Bonus of 5, each other entry is multiplied by 1.05.
-            for (int j = 1; j < temp.Length; j++)
+            for (int j = 1; j < bonuses.Length; j++)
             {
-                temp[j] = temp[j] * (1 + Bonus / 100);
+                bonuses[j] = bonuses[j] * (1 + Bonus / 100);
             }
         }
     }

@@ -239,7 +239,7 @@ public class Maniac : User
 
                 Survivor nearUser = null;
                 float distance = float.MaxValue;
-                float tmp = -1;
+                float currentDistance = -1;
                 // Picks the closest survivor that passes IsLooked with 60 and radiusHangUp (5).
                 // Ties keep the first one found.
                 foreach (User user in All)
@@ -247,10 +247,10 @@ public class Maniac : User
                     if (user is Survivor)
                         if (TransformUtility.IsLooked(transform, user.transform, 60f, radiusHangUp))
                         {
-                            tmp = Vector3.Distance(user.transform.position, transform.position);
-                            if (nearUser == null || tmp < distance)
+                            currentDistance = Vector3.Distance(user.transform.position, transform.position);
+                            if (nearUser == null || currentDistance < distance)
                             {
-                                distance = tmp;
+                                distance = currentDistance;
                                 nearUser = user as Survivor;
                             }
                         }

@@ -33,7 +33,7 @@ public class OneMoreChancePerk : ActivePerk
         if(!survivor.Activator.activeActivator.IsActivating)
         {
             OneMoreChanceObject.OneMoreChance = true;
-            survivor.Activator.activeActivator.OnEndActivate += Function;
+            survivor.Activator.activeActivator.OnEndActivate += EndActivate;
             survivor.Activator.StartActivate();
         }
     }
@@ -41,10 +41,10 @@ public class OneMoreChancePerk : ActivePerk
     /// <summary>
     /// Runs when the activation ends; it clears the flag and unsubscribes, so it fires only once.
     /// </summary>
-    private void Function(IActivatable activatable)
+    private void EndActivate(IActivatable activatable)
     {
         OneMoreChanceObject.OneMoreChance = false;
-        survivor.Activator.activeActivator.OnEndActivate -= Function;
+        survivor.Activator.activeActivator.OnEndActivate -= EndActivate;
     }
 
     protected override void EndActiveAction()
