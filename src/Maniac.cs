@@ -67,7 +67,7 @@ public class Maniac : User
     /// <summary>
     /// Может ли маньяк активировать объект.
     /// </summary>
-    public override bool CanActivate { get { return Activator.Target != null && (survivors.Count == 0 || (Activator.Target as ActivatableObject).Manager.GetComponent<Survivor>() != null); } }
+    public override bool CanActivate { get { return Activator.Target != null && (survivors.Count == 0 || Activator.Target.Manager.GetComponent<Survivor>() != null); } }
 
     /// <summary>
     /// Действие маньяка: активация объекта или удар.

@@ -19,8 +19,6 @@ public class Reflection
     public static void InvokeMetod(object Object, string MetodName, params object[] Params)
     {
         // The lookup uses the runtime type, so methods declared on a subclass are found.
-        Type type = Object.GetType();
-        MethodInfo methodInfo = type.GetMethod(MetodName);
-        methodInfo.Invoke(Object, Params);
+        Object.GetType().GetMethod(MetodName).Invoke(Object, Params);
     }
 }

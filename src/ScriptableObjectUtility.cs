@@ -27,15 +27,13 @@ public static class ScriptableObjectUtility
     public static T GetAsset<T>(string path, string nameAsset) where T : ScriptableObject
     {
         // Returns one loaded instance, or null when none of type T is loaded.
-        T asset = UnityEngine.Object.FindObjectOfType<T>();
-        return asset;
+        return UnityEngine.Object.FindObjectOfType<T>();
     }
 
     public static IEnumerable<T> GetAssets<T>(string path) where T : ScriptableObject
     {
         // Gives an empty array when no instance of type T is loaded.
-        T[] result = UnityEngine.Object.FindObjectsOfType<T>();
-        return result;
+        return UnityEngine.Object.FindObjectsOfType<T>();
     }
 
     private static string ProcessPath(string path)
@@ -59,7 +57,6 @@ public static class ScriptableObjectUtility
             return null;
         }
 
-        var result = string.Join(Path.DirectorySeparatorChar.ToString(), splitted, parentIndex, splitted.Length - parentIndex);
-        return result;
+        return string.Join(Path.DirectorySeparatorChar.ToString(), splitted, parentIndex, splitted.Length - parentIndex);
     }
 }
