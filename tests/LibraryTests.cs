@@ -16,7 +16,7 @@ public class LibraryTests
         return g;
     }
 
-    /// <summary>Job 5: both ratings start at 100 on the first run; stored ones are kept after.</summary>
+    /// <summary>Both ratings start at 100 on the first run; stored ones are kept after.</summary>
     [Fact]
     public void RatingsStartAt100ThenKeepStoredOnes()
     {
@@ -31,7 +31,7 @@ public class LibraryTests
         Assert.Equal(90, later.SurvivarRating);
     }
 
-    /// <summary>Job 21: the loader stays one across scenes; GetForceComponent, the asset helpers and Reflection serve callers.</summary>
+    /// <summary>The loader stays one across scenes; GetForceComponent, the asset helpers and Reflection serve callers.</summary>
     [Fact]
     public void UtilitiesServeTheirCallers()
     {

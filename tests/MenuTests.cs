@@ -18,7 +18,7 @@ public class MenuTests
 
     static bool Shown(string name) => Object.FindObjectsOfType<GameObject>().Any(g => g.name == name);
 
-    /// <summary>Job 1: roles open the person window, the camera glides to position 2 on each opening, Exit quits.</summary>
+    /// <summary>Roles open the person window, the camera glides to position 2 on each opening, Exit quits.</summary>
     [Fact]
     public void MainMenuSetsTheRoleMovesTheCameraAndQuits()
     {
@@ -41,7 +41,7 @@ public class MenuTests
         Assert.True(Engine.QuitRequested);
     }
 
-    /// <summary>Job 2: one person at a time with perks, locked text, live bank, Switch, and Play into the client window.</summary>
+    /// <summary>One person at a time with perks, locked text, live bank, Switch, and Play into the client window.</summary>
     [Fact]
     public void PersonWindowShowsSwitchesAndPlays()
     {
@@ -84,7 +84,7 @@ public class MenuTests
         Assert.Equal("Butcher", Scenes.Title.text);
     }
 
-    /// <summary>Job 3: only a watched video pays 100 SS and saves; the menu locks for 10 minutes, the results screen drops the button.</summary>
+    /// <summary>Only a watched video pays 100 SS and saves; the menu locks for 10 minutes, the results screen drops the button.</summary>
     [Fact]
     public void RewardedVideoPaysOnlyWhenWatched()
     {
@@ -122,7 +122,7 @@ public class MenuTests
         }
     }
 
-    /// <summary>Job 6: Translate uses the player's language or gives the text back; TransScript translates on every enable.</summary>
+    /// <summary>Translate uses the player's language or gives the text back; TransScript translates on every enable.</summary>
     [Fact]
     public void TextsFollowThePlayersLanguage()
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 public class ResultsTests
 {
-    /// <summary>Job 20: leaves the room, shows the model, credits and saves the prize, counts it up over 2 s, Menu goes to "Main" with the loading window hidden.</summary>
+    /// <summary>The results screen leaves the room, shows the model, credits and saves the prize, counts it up over 2 s, Menu goes to "Main" with the loading window hidden.</summary>
     [Fact]
     public void ResultsScreenPaysThePrizeAndReturnsToTheMenu()
     {
@@ -88,7 +88,7 @@ public class ResultsTests
         return Scenes.WinTitle.text;
     }
 
-    /// <summary>Job 4: the bank comes from saved prefs once; later inits keep it.</summary>
+    /// <summary>The bank comes from saved prefs once; later inits keep it.</summary>
     [Fact]
     public void BankIsLoadedOnceFromSavedPrefs()
     {
