@@ -1,7 +1,3 @@
-using System;
-using System.Reflection;
-
-
 /// <summary> Класс рефлексии </summary>
 public class Reflection
 {
